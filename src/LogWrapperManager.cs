@@ -20,6 +20,7 @@ namespace RaldaNo.Logger
             if (m_IsConfigured) return;
             lock (m_LockConfObject)
             {
+                if (m_IsConfigured) return;
                 try
                 {
                     // This is set before loading, so the naming choice holds even when no backend
@@ -73,13 +74,14 @@ namespace RaldaNo.Logger
         public static void Configure(ILogWrapperManager logManager, bool useLoggerFullName = true)
         {
             if (m_IsConfigured) return;
-            m_IsConfigured = true;
 
             lock (m_LockConfObject)
             {
+                if (m_IsConfigured) return;
                 m_LogManager = logManager ??
                     throw new ArgumentNullException(nameof(logManager), "Must not be null");
                 UseLoggerFullName = useLoggerFullName;
+                m_IsConfigured = true;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace RaldaNo.Logger.Tests
@@ -73,10 +74,15 @@ namespace RaldaNo.Logger.Tests
             Assert.Equal(new RecordedWrapper(backend, typeof(string), false), LogWrapperManager.GetLogWrapper(typeof(string)));
         }
 
-        /// <summary>A null manager is refused.</summary>
+        /// <summary>A null manager is refused, and a later manager still takes effect.</summary>
         [Fact]
-        public void ConfigureWithNullInstanceThrows() =>
+        public void ConfigureWithNullInstanceThrows()
+        {
             Assert.Throws<ArgumentNullException>(() => LogWrapperManager.Configure((ILogWrapperManager)null));
+            RecordingBackend backend = new RecordingBackend(null, null);
+            LogWrapperManager.Configure(backend);
+            Assert.Same(backend, ((RecordedWrapper)LogWrapperManager.GetLogWrapper(typeof(string))).Backend);
+        }
 
         /// <summary>The caller's own naming choice overrides the configured one.</summary>
         [Fact]
@@ -97,6 +103,26 @@ namespace RaldaNo.Logger.Tests
             LogWrapperManager.Configure("Tests");
             LogWrapperManager.Configure(new RecordingBackend(null, null));
             Assert.Equal(new RecordedWrapper(first, typeof(string), false), LogWrapperManager.GetLogWrapper(typeof(string)));
+        }
+
+        /// <summary>Calls of either overload that waited for the lock while another configured change nothing.</summary>
+        [Fact]
+        public void ConfigureWaitingForLockChangesNothing()
+        {
+            object lockObject = typeof(LogWrapperManager).GetField("m_LockConfObject", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Thread[] waiting = { new Thread(() => LogWrapperManager.Configure("Tests")), new Thread(() => LogWrapperManager.Configure(new RecordingBackend(null, null))) };
+            RecordingBackend first = new RecordingBackend(null, null);
+            lock (lockObject)
+            {
+                foreach (Thread thread in waiting)
+                {
+                    thread.Start();
+                    while (thread.ThreadState != ThreadState.WaitSleepJoin) Thread.Yield();
+                }
+                LogWrapperManager.Configure(first);
+            }
+            foreach (Thread thread in waiting) thread.Join();
+            Assert.Same(first, ((RecordedWrapper)LogWrapperManager.GetLogWrapper(typeof(string))).Backend);
         }
 
         /// <summary>The empty manager shares one wrapper for every type.</summary>
