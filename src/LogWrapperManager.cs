@@ -38,8 +38,8 @@ namespace RaldaNo.Logger
                         {
                             // This matches by the interface's simple name only, so the first type
                             // implementing an interface of that name is picked.
-                            Type lmTypeFound = typeFound.GetInterface(typeof(ILogWrapperManager).Name);
-                            if (lmTypeFound == null)
+                            Type managerInterface = typeFound.GetInterface(typeof(ILogWrapperManager).Name);
+                            if (managerInterface == null)
                             {
                                 continue;
                             }
