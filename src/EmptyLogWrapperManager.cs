@@ -12,7 +12,7 @@ namespace RaldaNo.Logger
         public ILogWrapper GetLogWrapper(Type type, bool useFullName) => m_EmptyLogWrapper;
 
         /// <summary>
-        /// Shows the down logging and finishes any sub-services releasing and
+        /// Shuts down logging and finishes any sub-services releasing and
         /// freeing resources. After application calls this method, application(s)
         /// should call method <see cref="GetLogWrapper" /> to get an instance.
         /// </summary>

@@ -94,14 +94,14 @@ namespace RaldaNo.Logger
             m_LogManager.GetLogWrapper(type, useLoggerFullName ?? UseLoggerFullName);
 
         /// <summary>
-        /// Shows the down logging and finishes any sub-services releasing and
+        /// Shuts down logging and finishes any sub-services releasing and
         /// freeing resources. After application calls this method, application(s)
         /// should call method <see cref="GetLogWrapper" /> to get an instance.
         /// </summary>
         public static void Shutdown() => m_LogManager.Shutdown();
 
         /// <summary>
-        /// Lock objet used in lock construtions.
+        /// Lock object used in lock constructions.
         /// </summary>
         private static readonly object m_LockConfObject = new object();
 
